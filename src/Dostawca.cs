@@ -571,9 +571,8 @@ namespace program
                     SqlCommand s = new SqlCommand(txt, conn);
                     s.Parameters.AddWithValue("@id", dataGridView1.CurrentRow.Cells["kh_id"].Value);
                     s.Parameters.AddWithValue("@symbol", dataGridView1.CurrentRow.Cells["symbol"].Value.ToString());
-                    // The short date with its separators stripped yields eight digits, in whatever
-                    // order the current culture's short date pattern uses.
-                    s.Parameters.AddWithValue("@data", DateTime.Now.ToShortDateString().Replace("-", "").Replace("/", "").Replace(".", ""));
+                    // Eight digits as yyyyMMdd, the form in which the date is read back.
+                    s.Parameters.AddWithValue("@data", DateTime.Now.ToString("yyyyMMdd"));
                     conn.Open();
                     try
                     {
@@ -753,7 +752,7 @@ return;
                     SqlCommand s = new SqlCommand(txt, conn);
                     s.Parameters.AddWithValue("@id", r.Cells["kh_id"].Value);
                     s.Parameters.AddWithValue("@symbol", r.Cells["symbol"].Value.ToString());
-                    s.Parameters.AddWithValue("@data", DateTime.Now.ToShortDateString().Replace("-", "").Replace("/", "").Replace(".", ""));
+                    s.Parameters.AddWithValue("@data", DateTime.Now.ToString("yyyyMMdd"));
                     conn.Open();
                     try
                     {
