@@ -15,8 +15,7 @@ namespace program.Tests
         [Fact]
         public void Program_dodany_i_poprawiony()
         {
-            Form1 okno = null;
-            Kolejno(() => { okno = new Form1(); okno.ShowDialog(); },
+            Kolejno(() => new Form1().ShowDialog(),
                 Okno<Form1>(f => Klik(f.liDodaj)),
                 Okno<dodaj>(d =>
                 {

@@ -289,7 +289,7 @@ static class Serwer
 
     static void Tabela(BinaryWriter w, Tsql.Wynik x)
     {
-        // i: int, l: bigint, b: bit, d: decimal with the values' largest scale, t: datetime,
+        // i: int, l: bigint, d: decimal with the values' largest scale, t: datetime,
         // s: nvarchar, or nvarchar(max) when a value is longer than 4000 characters
         int n = x.Kolumny.Count;
         var rodzaj = new char[n];
@@ -298,7 +298,7 @@ static class Serwer
         for (int i = 0; i < n; i++)
         {
             var t = x.Typy[i];
-            rodzaj[i] = t == typeof(int) || t == typeof(short) ? 'i' : t == typeof(long) ? 'l' : t == typeof(bool) ? 'b'
+            rodzaj[i] = t == typeof(int) || t == typeof(short) ? 'i' : t == typeof(long) ? 'l'
                 : t == typeof(decimal) ? 'd' : t == typeof(DateTime) ? 't' : 's';
             foreach (var wiersz in x.Wiersze)
             {
@@ -316,7 +316,6 @@ static class Serwer
             {
                 case 'i': w.Write(new byte[] { 0x26, 4 }); break;
                 case 'l': w.Write(new byte[] { 0x26, 8 }); break;
-                case 'b': w.Write(new byte[] { 0x68, 1 }); break;
                 case 'd': w.Write(new byte[] { 0x6A, 17, 38, skala[i] }); break;
                 case 't': w.Write(new byte[] { 0x6F, 8 }); break;
                 default:
@@ -344,7 +343,6 @@ static class Serwer
                 {
                     case 'i': w.Write((byte)4); w.Write(Convert.ToInt32(v)); break;
                     case 'l': w.Write((byte)8); w.Write((long)v); break;
-                    case 'b': w.Write((byte)1); w.Write((bool)v); break;
                     case 'd':
                         decimal d = (decimal)v, m = Math.Abs(Math.Round(d, skala[i]));
                         for (int k = 0; k < skala[i]; k++) m *= 10;
