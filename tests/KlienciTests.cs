@@ -80,6 +80,28 @@ namespace program.Tests
         }
 
         [Fact]
+        public void Dodanie_wszystkich_z_wyszukania()
+        {
+            Kolejno(() => Lista().ShowDialog(),
+                Okno<Dostawca>(l => Klik(l.liDodaj)),
+                Okno<Dostawca>(d =>
+                {
+                    Kontrolka<TextBox>(d, "textBox1").Text = "ek";
+                    Klik(d, "button1");
+                    Klik(d.liDodajZbiorczo);
+                }),
+                Komunikat("Dodać wszystkich do programu lojalnościowego?", DialogResult.Yes),
+                Okno<Dostawca>(l =>
+                {
+                    Assert.Equal(new[] { "BOREK", "DUDEK" }, l.dataGridView1.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Symbol"].Value));
+                    l.Close();
+                }));
+            string dzis = DateTime.Today.ToString("yyyyMMdd");
+            Assert.Equal(new[] { "BOREK " + dzis, "DUDEK " + dzis },
+                Baza.Tabela("select loj_kh_symbol, loj_kh_data from nex_loj_KH order by loj_kh_id").Rows.Cast<System.Data.DataRow>().Select(r => r[0] + " " + r[1]));
+        }
+
+        [Fact]
         public void Zapisanie_drugi_raz_odrzucone()
         {
             var d = new Dostawca { polacz = Baza.Polacz, typ = "dodajKlienta" };
@@ -146,6 +168,37 @@ namespace program.Tests
             string komunikat = (string)Baza.Tabela("select kh_Komunikat from kh__Kontrahent where kh_Symbol = 'ADAMSKI'").Rows[0][0];
             Assert.Matches(@"^Suma punktów naliczonych do \d{4}-\d\d-\d\d \d\d:\d\d = 1,981\.50pkt$", komunikat);
             Assert.Equal("", Baza.Tabela("select kh_Komunikat from kh__Kontrahent where kh_Symbol = 'BOREK'").Rows[0][0]);
+        }
+
+        [Fact]
+        public void Regulamin_edycja_zapis_i_anulowanie()
+        {
+            const string sql = "select wyd_tresc from nex_loj_wydruki where wyd_rodzaj = 'umowa 01'";
+            string zapisany = (string)Baza.Tabela(sql).Rows[0][0];
+            try
+            {
+                Kolejno(() => Lista().ShowDialog(),
+                    Okno<Dostawca>(l =>
+                    {
+                        var tresc = Kontrolka<RichTextBox>(l, "richTextZawartosc");
+                        Klik(l.liRegulaminEdycja);
+                        Assert.True(tresc.Visible);
+                        Assert.Equal(zapisany, tresc.Text);
+                        tresc.Text = "Nowy regulamin: {klient}";
+                        Klik(l.liRegulaminZapisz);
+                        Assert.False(tresc.Visible);
+                        Klik(l.liRegulaminEdycja);
+                        tresc.Text = "zmiana porzucona";
+                        Klik(l.liRegulaminAnuluj);
+                        Assert.Equal("Nowy regulamin: {klient}", tresc.Text);
+                        l.Close();
+                    }));
+                Assert.Equal("Nowy regulamin: {klient}", Baza.Tabela(sql).Rows[0][0]);
+            }
+            finally
+            {
+                Baza.Wykonaj("update nex_loj_wydruki set wyd_tresc = @p0 where wyd_rodzaj = 'umowa 01'", zapisany);
+            }
         }
 
         [Fact]
