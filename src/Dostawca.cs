@@ -582,6 +582,7 @@ namespace program
                     {
                         // On a failed insert the window stays open and ok is left unchanged.
                         System.Windows.Forms.MessageBox.Show("Nie dodano kontrahenta, błąd w Symbolu");
+                        conn.Close();
 return;
                     }
                     conn.Close();
@@ -613,7 +614,7 @@ return;
         {
 
             
-            rekord = dataGridView1.CurrentRow.Index;
+            rekord = dataGridView1.CurrentRow == null ? -1 : dataGridView1.CurrentRow.Index;
 
             suwak = dataGridView1.FirstDisplayedScrollingRowIndex;
     
@@ -707,8 +708,9 @@ return;
                             {
                                 s1.ExecuteNonQuery();
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                MessageBox.Show(ex.Message);
                             }
                             finally
                             {
@@ -723,8 +725,9 @@ return;
 
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
 
 
@@ -802,8 +805,9 @@ return;
                 frmBrowser.webBrowser1.Navigate(new Uri(fileName));
                 frmBrowser.ShowDialog();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -818,9 +822,9 @@ return;
         // Single quotes are doubled so the text stays inside the SQL string literal.
         string    txt = "update [nex_loj_wydruki] set wyd_tresc = '" + richTextZawartosc.Text.ToString().Replace("'","''") + "' where wyd_rodzaj='umowa 01'";
             SqlCommand command = new SqlCommand(txt, conn);
-            conn.Open();
             try
             {
+                conn.Open();
                 command.ExecuteNonQuery();
             }
             catch(Exception ex)

@@ -226,9 +226,9 @@ public class dodaj : System.Windows.Forms.Form
     {
 
             SqlConnection conn = new SqlConnection(polacz);
-            conn.Open();
             try
             {
+                conn.Open();
                 //sprawdzam czy jest już program o takiej nazwie
                 SqlDataAdapter adapter = new SqlDataAdapter
                     ("Select nex_gr_nazwa id ,nex_gr_nazwa nazwa " +
@@ -318,10 +318,10 @@ public class dodaj : System.Windows.Forms.Form
     {
 
         SqlConnection conn = new SqlConnection(polacz);
-        conn.Open();
 
         try
         {
+            conn.Open();
 
 
 

@@ -31,9 +31,9 @@ namespace program
         {
             SqlConnection sqlConnCF = new SqlConnection(polacz);
           
-            sqlConnCF.Open();
             try
             {
+                sqlConnCF.Open();
                 // The lookup ignores nex_nag_del, so a symbol used by a reward that was later
                 // marked deleted still counts as taken. This matches the "exists or existed"
                 // message.
@@ -54,11 +54,12 @@ namespace program
                     }
                     else
                     {
-                        // New rows always start with nex_nag_del = 0 and nex_nag_aktywna = 1.
-                        SqlCommand cmd = new SqlCommand("INSERT INTO nex_loj_nagrody" + " ([nex_nag_symbol],[nex_nag_nazwa]" + " ,[nex_nag_opis],[nex_nag_pkt],nex_nag_del,nex_nag_aktywna)" + " VALUES(@symbol,@nazwa,@opis,@pkt,0,1)", sqlConnCF);
+                        // New rows start with nex_nag_del = 0, and nex_nag_aktywna follows the checkbox.
+                        SqlCommand cmd = new SqlCommand("INSERT INTO nex_loj_nagrody" + " ([nex_nag_symbol],[nex_nag_nazwa]" + " ,[nex_nag_opis],[nex_nag_pkt],nex_nag_del,nex_nag_aktywna)" + " VALUES(@symbol,@nazwa,@opis,@pkt,0,@aktywna)", sqlConnCF);
                         cmd.Parameters.AddWithValue("@symbol", textSymbol.Text.ToString().Trim());
                         cmd.Parameters.AddWithValue("@nazwa", textNazwa.Text.ToString().Trim());
                         cmd.Parameters.AddWithValue("@opis", textOpis.Text.ToString().Trim());
+                        cmd.Parameters.AddWithValue("@aktywna", chAktywna.Checked ? 1 : 0);
                         // The designer limits nrGranica to 1..999999, so @pkt is always a whole
                         // decimal in that range.
                         cmd.Parameters.AddWithValue("@pkt", nrGranica.Value);
@@ -87,9 +88,9 @@ namespace program
         private void btPopraw_Click(object sender, EventArgs e)
         {
             SqlConnection sqlConnCF = new SqlConnection(polacz);
-            sqlConnCF.Open();
             try
             {
+                sqlConnCF.Open();
 
                 if (textNazwa.Text.ToString().Trim() == "")
                 {

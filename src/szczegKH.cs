@@ -600,8 +600,9 @@ namespace program
         private void piDrukujNagroda_Click(object sender, EventArgs e)
         {
             // This compares formatted text. A row whose spent value prints as "0,0000" is an
-            // addition, not a reward handover, so it cannot be printed.
-            if (this.dataGridView4.CurrentRow.Cells["pkt wydane"].Value.ToString() == "0,0000")
+            // addition, not a reward handover, so it cannot be printed, and neither can an empty
+            // history.
+            if (this.dataGridView4.CurrentRow == null || this.dataGridView4.CurrentRow.Cells["pkt wydane"].Value.ToString() == "0,0000")
             {
                 MessageBox.Show("Proszę wybrać wydanie punktów");
             }
@@ -627,15 +628,16 @@ namespace program
                     DataTable table = new DataTable();
                     selectConnection.Open();
                     // The handover template is taken from the second column of the first 'nagroda
-                    // 01' row. If the lookup fails, str2 stays empty and a blank page is printed.
+                    // 01' row. If the lookup fails, the error is shown and str2 stays empty.
                     SqlDataAdapter adapter = new SqlDataAdapter("SELECT * FROM [nex_loj_wydruki] where wyd_rodzaj='nagroda 01'", selectConnection);
                     selectConnection.Close();
                     // Fill opens the closed connection itself.
                     adapter.Fill(table);
                     str2 = table.Rows[0][1].ToString();
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 // The spent value is stored negative, so the sign and the four-place zero fraction
                 // are stripped, e.g. "-150,0000" prints as "150". Line breaks in the description

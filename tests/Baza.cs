@@ -8,6 +8,9 @@ namespace program.Tests
     {
         public const string Polacz = "Data Source=localhost,1433;Initial Catalog=erp;User ID=sa;Password=";
 
+        /// <summary>A server that does not answer: nothing listens on port 1.</summary>
+        public const string Brak = "Data Source=localhost,1;Initial Catalog=erp;User ID=sa;Password=;Connect Timeout=2";
+
         /// <summary>Every test starts from the sample data: no programmes, rewards, enrolments or entries.</summary>
         public static void OdNowa()
         {

@@ -189,8 +189,15 @@ namespace program.Tests
                         Assert.False(tresc.Visible);
                         Klik(l.liRegulaminEdycja);
                         tresc.Text = "zmiana porzucona";
+                        l.polacz = Baza.Brak;
+                        Klik(l.liRegulaminZapisz);
+                    }),
+                    Komunikat("Błąd zapisu"),
+                    Okno<Dostawca>(l =>
+                    {
+                        l.polacz = Baza.Polacz;
                         Klik(l.liRegulaminAnuluj);
-                        Assert.Equal("Nowy regulamin: {klient}", tresc.Text);
+                        Assert.Equal("Nowy regulamin: {klient}", Kontrolka<RichTextBox>(l, "richTextZawartosc").Text);
                         l.Close();
                     }));
                 Assert.Equal("Nowy regulamin: {klient}", Baza.Tabela(sql).Rows[0][0]);

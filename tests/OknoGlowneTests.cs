@@ -17,9 +17,12 @@ namespace program.Tests
         {
             Kolejno(() => new Form1().ShowDialog(),
                 Okno<Form1>(f => Klik(f.liDodaj)),
+                Okno<dodaj>(d => { d.polacz = Baza.Brak; d.btZapisz.PerformClick(); }),
+                Komunikat("provider"),
                 Okno<dodaj>(d =>
                 {
                     Assert.False(d.btPopraw.Visible);
+                    d.polacz = Baza.Polacz;
                     d.textNazwa.Text = "Złoty";
                     d.nrGranica.Value = 100;
                     d.nrPunkty.Value = 2;
@@ -42,8 +45,11 @@ namespace program.Tests
                     Assert.True(d.chAktywna.Checked);
                     d.nrPunkty.Value = 3;
                     d.chAktywna.Checked = false;
+                    d.polacz = Baza.Brak;
                     d.btPopraw.PerformClick();
                 }),
+                Komunikat("provider"),
+                Okno<dodaj>(d => { d.polacz = Baza.Polacz; d.btPopraw.PerformClick(); }),
                 Okno<Form1>(f =>
                 {
                     Assert.Equal("3,0000", f.dataGridView1.Rows[0].Cells["Punkty"].FormattedValue);
@@ -75,8 +81,11 @@ namespace program.Tests
             Kolejno(() => new Form1().ShowDialog(),
                 Okno<Form1>(f => f.btNagrody.PerformClick()),
                 Okno<nagrody>(n => Klik(n.liDodaj)),
+                Okno<nagrodyDodaj>(d => { d.polacz = Baza.Brak; d.btZapisz.PerformClick(); }),
+                Komunikat("provider"),
                 Okno<nagrodyDodaj>(d =>
                 {
+                    d.polacz = Baza.Polacz;
                     d.textSymbol.Text = "KUBEK";
                     d.textNazwa.Text = "Kubek";
                     d.textOpis.Text = "Kubek z logo";
@@ -101,8 +110,11 @@ namespace program.Tests
                     Assert.Equal(150, d.nrGranica.Value);
                     d.nrGranica.Value = 200;
                     d.chAktywna.Checked = false;
+                    d.polacz = Baza.Brak;
                     d.btPopraw.PerformClick();
                 }),
+                Komunikat("provider"),
+                Okno<nagrodyDodaj>(d => { d.polacz = Baza.Polacz; d.btPopraw.PerformClick(); }),
                 Okno<nagrody>(n =>
                 {
                     Assert.Equal(0, n.dataGridView1.Rows[0].Cells["Aktywna"].Value);

@@ -157,6 +157,11 @@ namespace program.Tests
                 Okno<szczegKH>(s => { Wiersz(s.dataGridView4, "Opis", "premia"); Klik(s, "piDrukujNagroda"); }),
                 Komunikat("Proszę wybrać wydanie punktów"),
                 Okno<szczegKH>(s => s.Close()));
+            Baza.Zapisz("BOREK", 2, "20260301");
+            Szczegoly("BOREK",
+                Okno<szczegKH>(s => { Assert.Equal(0, s.dataGridView4.Rows.Count); Klik(s, "piDrukujNagroda"); }),
+                Komunikat("Proszę wybrać wydanie punktów"),
+                Okno<szczegKH>(s => s.Close()));
         }
 
         [Fact]
