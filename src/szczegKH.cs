@@ -1,7 +1,6 @@
 namespace program
 {
     using System;
-    using System.Collections;
     using System.ComponentModel;
     using System.Data;
     using System.Data.SqlClient;
@@ -499,7 +498,7 @@ namespace program
                 clearCommand.ExecuteNonQuery();
                 connection.Close();
                 int num = 0;
-                foreach (DataGridViewRow row in (IEnumerable) this.dataGridView1.Rows)
+                foreach (DataGridViewRow row in this.dataGridView1.Rows)
                 {
                     cmdText = "update kh__kontrahent set kh_pole" + Settings.Default.khPole + "=@symbol where kh_symbol=@khSymbol  ";
                     SqlCommand command = new SqlCommand(cmdText, connection);
@@ -681,7 +680,7 @@ namespace program
                         this.dataGridView1.Columns.Add("Nazwa", "Nazwa");
                         this.dataGridView1.Columns.Add("NIP", "NIP");
                         int rowIndex = 0;
-                        foreach (DataRow row in (IEnumerable) table.Rows)
+                        foreach (DataRow row in table.Rows)
                         {
                             this.dataGridView1.Rows.Add(new object[] { table.Rows[rowIndex]["kh_id"].ToString(), table.Rows[rowIndex]["Symbol"].ToString(), table.Rows[rowIndex]["Nazwa pełna"].ToString(), table.Rows[rowIndex]["nip"].ToString() });
                             rowIndex++;
