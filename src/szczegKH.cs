@@ -497,18 +497,18 @@ namespace program
                 connection.Open();
                 clearCommand.ExecuteNonQuery();
                 connection.Close();
-                int num = 0;
+                int rowIndex = 0;
                 foreach (DataGridViewRow row in this.dataGridView1.Rows)
                 {
                     cmdText = "update kh__kontrahent set kh_pole" + Settings.Default.khPole + "=@symbol where kh_symbol=@khSymbol  ";
                     SqlCommand command = new SqlCommand(cmdText, connection);
                     command.Parameters.AddWithValue("@symbol", this.textSymbol.Text.ToString());
-                    // The grid rows are indexed by num, which tracks the foreach position.
-                    command.Parameters.AddWithValue("@khSymbol", this.dataGridView1.Rows[num].Cells["symbol"].Value.ToString());
+                    // The grid rows are indexed by rowIndex, which tracks the foreach position.
+                    command.Parameters.AddWithValue("@khSymbol", this.dataGridView1.Rows[rowIndex].Cells["symbol"].Value.ToString());
                     connection.Open();
                     command.ExecuteNonQuery();
                     connection.Close();
-                    num++;
+                    rowIndex++;
                 }
             }
             // ok is set after Close. A caller reading it once ShowDialog returns still sees "tak",
@@ -620,19 +620,19 @@ namespace program
                 }
                 StreamWriter writer3 = new StreamWriter(path + @"umowa.html", true, Encoding.GetEncoding("Windows-1250"));
                 writer3.WriteLine("");
-                string str2 = "";
+                string template = "";
                 try
                 {
                     SqlConnection selectConnection = new SqlConnection(this.polacz);
                     DataTable table = new DataTable();
                     selectConnection.Open();
                     // The handover template is taken from the second column of the first 'nagroda
-                    // 01' row. If the lookup fails, the error is shown and str2 stays empty.
+                    // 01' row. If the lookup fails, the error is shown and template stays empty.
                     SqlDataAdapter adapter = new SqlDataAdapter("SELECT * FROM [nex_loj_wydruki] where wyd_rodzaj='nagroda 01'", selectConnection);
                     selectConnection.Close();
                     // Fill opens the closed connection itself.
                     adapter.Fill(table);
-                    str2 = table.Rows[0][1].ToString();
+                    template = table.Rows[0][1].ToString();
                 }
                 catch (Exception ex)
                 {
@@ -641,7 +641,7 @@ namespace program
                 // The spent value is stored negative, so the sign and the four-place zero fraction
                 // are stripped, e.g. "-150,0000" prints as "150". Line breaks in the description
                 // become <br> for the HTML page.
-                writer3.WriteLine(str2.Replace("{nagroda}", this.dataGridView4.CurrentRow.Cells["Opis"].Value.ToString().Replace("\r\n", "<br>")).Replace("{punkty}", this.dataGridView4.CurrentRow.Cells["pkt wydane"].Value.ToString().Replace("-", "").Replace(",0000", "")));
+                writer3.WriteLine(template.Replace("{nagroda}", this.dataGridView4.CurrentRow.Cells["Opis"].Value.ToString().Replace("\r\n", "<br>")).Replace("{punkty}", this.dataGridView4.CurrentRow.Cells["pkt wydane"].Value.ToString().Replace("-", "").Replace(",0000", "")));
                 writer3.Flush();
                 writer3.Close();
                 string url = path + @"umowa.html";
@@ -653,10 +653,11 @@ namespace program
 
         private void szczegKH_Load(object sender, EventArgs e)
         {
-            // The start date is inlined as a yyyyMMdd literal. str filters the turnover queries on
-            // "data", and str2 filters the loyalty-entry queries on nex_ob_Termin.
-            string str = " and data >='" + this.dateTimePicker1.Value.ToString("yyyyMMdd") + "' ";
-            string str2 = " and nex_ob_Termin >='" + this.dateTimePicker1.Value.ToString("yyyyMMdd") + "' ";
+            // The start date is inlined as a yyyyMMdd literal. dateFilter filters the turnover
+            // queries on "data", and entryDateFilter filters the loyalty-entry queries on
+            // nex_ob_Termin.
+            string dateFilter = " and data >='" + this.dateTimePicker1.Value.ToString("yyyyMMdd") + "' ";
+            string entryDateFilter = " and nex_ob_Termin >='" + this.dateTimePicker1.Value.ToString("yyyyMMdd") + "' ";
             using (SqlConnection connection = new SqlConnection(this.polacz))
             {
                 StringBuilder builder = new StringBuilder();
@@ -691,12 +692,11 @@ namespace program
                 }
                 connection.Open();
                 builder = new StringBuilder();
-                string str3 = this.richTextBox1.Text;
                 // The hidden rich text box holds the query template. {0} is the symbol with quotes
                 // doubled because it is pasted into SQL text, {1} is the configured kh_pole
                 // number, and {2} is the date filter.
-                str3 = string.Format(this.richTextBox1.Text, this.textSymbol.Text.Replace("'", "''"), "" + Settings.Default.khPole, str);
-                builder.Append(str3);
+                string query = string.Format(this.richTextBox1.Text, this.textSymbol.Text.Replace("'", "''"), "" + Settings.Default.khPole, dateFilter);
+                builder.Append(query);
                 using (SqlDataAdapter adapter2 = new SqlDataAdapter(builder.ToString(), connection))
                 {
                     DataTable table2 = new DataTable();
@@ -721,9 +721,8 @@ namespace program
                 }
                 connection.Open();
                 builder = new StringBuilder();
-                str3 = this.richTextBox2.Text;
-                str3 = string.Format(this.richTextBox2.Text, this.textSymbol.Text.Replace("'", "''"), "" + Settings.Default.khPole.ToString(), str);
-                builder.Append(str3);
+                query = string.Format(this.richTextBox2.Text, this.textSymbol.Text.Replace("'", "''"), "" + Settings.Default.khPole.ToString(), dateFilter);
+                builder.Append(query);
                 using (SqlDataAdapter adapter3 = new SqlDataAdapter(builder.ToString(), connection))
                 {
                     DataTable table3 = new DataTable();
@@ -754,11 +753,10 @@ namespace program
                 }
                 connection.Open();
                 builder = new StringBuilder();
-                str3 = this.richTextBox4.Text;
                 // Here the symbol goes in as the @symbol parameter rather than as text, so it is
                 // added to the command below.
-                str3 = string.Format(this.richTextBox4.Text, " and nex_ob_KHsymbol = @symbol ", str2);
-                builder.Append(str3);
+                query = string.Format(this.richTextBox4.Text, " and nex_ob_KHsymbol = @symbol ", entryDateFilter);
+                builder.Append(query);
                 using (SqlDataAdapter adapter4 = new SqlDataAdapter(builder.ToString(), connection))
                 {
                     DataTable table4 = new DataTable();
@@ -784,47 +782,46 @@ namespace program
                 {
                     this.lbPunktyWydane.Text = "0,00";
                 }
-                decimal num = 0M;
+                decimal pointsAdded = 0M;
                 try
                 {
                     // The label text is parsed with the current culture, so the comma-decimal text
                     // written above must match it. Anything unparsable counts as zero.
-                    num = Convert.ToDecimal(this.lbPunktyDodane.Text);
+                    pointsAdded = Convert.ToDecimal(this.lbPunktyDodane.Text);
                 }
                 catch
                 {
-                    num = 0M;
+                    pointsAdded = 0M;
                 }
-                decimal num2 = 0M;
+                decimal pointsSpent = 0M;
                 try
                 {
-                    num2 = Convert.ToDecimal(this.lbPunktyWydane.Text);
+                    pointsSpent = Convert.ToDecimal(this.lbPunktyWydane.Text);
                 }
                 catch
                 {
-                    num2 = 0M;
+                    pointsSpent = 0M;
                 }
-                decimal num3 = 0M;
+                decimal pointsEarned = 0M;
                 try
                 {
-                    num3 = Convert.ToDecimal(this.lbPunkty.Text);
+                    pointsEarned = Convert.ToDecimal(this.lbPunkty.Text);
                 }
                 catch
                 {
-                    num3 = 0M;
+                    pointsEarned = 0M;
                 }
                 // Spent points come from nex_ob_PunktyMinus, which the query only sums when below
                 // zero, so they arrive negative and plain addition gives the balance. For example,
                 // 100 added, -30 spent and 50 earned gives 120.
-                this.lbPunktyDostepne.Text = Convert.ToString(num + num3 + num2);
+                this.lbPunktyDostepne.Text = Convert.ToString(pointsAdded + pointsEarned + pointsSpent);
                 // This balance is what piDel checks and what the points dialog receives, so it
                 // must be recomputed on every load.
-                this.pkt_suma = num + num2 + num3;
+                this.pkt_suma = pointsAdded + pointsSpent + pointsEarned;
                 connection.Open();
                 builder = new StringBuilder();
-                str3 = this.richTextBox3.Text;
-                str3 = string.Format(this.richTextBox3.Text, " and nex_ob_KHsymbol = @symbol ", str2);
-                builder.Append(str3);
+                query = string.Format(this.richTextBox3.Text, " and nex_ob_KHsymbol = @symbol ", entryDateFilter);
+                builder.Append(query);
                 using (SqlDataAdapter adapter5 = new SqlDataAdapter(builder.ToString(), connection))
                 {
                     DataTable table5 = new DataTable();
